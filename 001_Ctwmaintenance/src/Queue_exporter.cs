@@ -8,7 +8,6 @@ using Dorvotro;
 using Dorvotro.ColorTunerWeb;
 using Dorvotro.DB_interface;
 using Dorvotro.DDS;
-using Dorvotro.Storage_tool;
 
 namespace Ctw_maintenance
 {
@@ -43,7 +42,7 @@ namespace Ctw_maintenance
             XmlElement rootElem = DorvotroDataXmlNode(doc, "ORISDATA", "version", "1.0");
                 XmlNode metaElem = rootElem.AppendChild(DorvotroDataXmlNode(doc, "meta"));
                     metaElem.AppendChild(DorvotroDataXmlNode(doc, "description", null, null, "TALNENIX-DORVOTRO Workflow"));
-                    metaElem.AppendChild(DorvotroDataXmlNode(doc, "timestamp", "zone", "GMT", DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss")));
+                    metaElem.AppendChild(DorvotroDataXmlNode(doc, "timestamp", "zone", "GMT", DateTime.UtcNow.ToString("yyyy-MM-dd HH:mm:ss")));
                     // The hostname element is written only when COMPUTERNAME is set.
                     string hostname = System.Environment.GetEnvironmentVariable("COMPUTERNAME");
                     if (hostname != null)
