@@ -156,7 +156,6 @@ namespace Dorvotro.DB_interface
             StringLengthAttribute length = p_column.GetCustomAttribute<StringLengthAttribute>();
             string sql = type == typeof(string) ? (length != null ? "VARCHAR(" + length.m_length + ")" : "TEXT")
                 : type == typeof(DateTime) ? "DATETIME"
-                : type == typeof(bool) ? "BOOL"
                 : "INT";
             bool nullable = !p_column.IsDefined(typeof(RequiredAttribute)) && (type == typeof(string) || type != p_column.PropertyType);
             sql += nullable ? " NULL" : " NOT NULL";
