@@ -14,7 +14,7 @@ namespace Tests
         public Workflow_tests()
         {
             Test_db.load_stub("colortunerweb.sql");
-            Test_db.exec("INSERT INTO TWorkflowType (ID, Name, WorkflowClass) VALUES (@p0, @p1, @p2)", 10, "Press", "press");
+            Test_db.exec("INSERT INTO TWorkflowType (ID, Name, WorkflowClass, WorkflowStartNodeID) VALUES (@p0, @p1, @p2, @p3)", 10, "Press", "press", 57);
             Test_db.exec("INSERT INTO TWorkflowNode (ID, WorkflowTypeID, Name, PrinterID, ApplicationID) VALUES (@p0, @p2, 'Out', @p3, @p4), (@p1, @p2, 'In', NULL, NULL)", 60, 57, 10, 5, 7);
             Test_db.exec("INSERT INTO TWorkflowPath (WorkflowNodeID, NextWorkflowNodeID, LoadWorkflowNodeID, PathUsage) VALUES (@p0, @p1, @p1, @p2)", 57, 60, "success");
             Test_db.exec("INSERT INTO TPrinter (ID, Model) VALUES (@p0, @p1)", 5, "Indigo");
@@ -36,6 +36,7 @@ namespace Tests
             File.Delete(m_file);
             Func<string, string> text = xpath => dom.SelectSingleNode(xpath)?.Value ?? dom.SelectSingleNode(xpath)?.InnerText;
             Assert.Equal("In", text("//workflownode[@nodeid='1']/name"));
+            Assert.Equal("1", text("//workflowstartnodeid"));
             Assert.Equal("Indigo", text("//workflownode[@nodeid='2']/printer/model"));
             XmlElement path = (XmlElement)dom.SelectSingleNode("//workflowpath");
             Assert.Equal("1 2 2 ", path.GetAttribute("fromnodeid") + " " + path.GetAttribute("tonodeid") + " " + path.GetAttribute("loadnodeid") + " " + path.GetAttribute("linknodeid"));

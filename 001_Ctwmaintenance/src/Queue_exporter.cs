@@ -173,7 +173,7 @@ namespace Ctw_maintenance
                 // The "null" attribute marks columns that may be empty. DorvotroDataXmlNode writes
                 // a null value and an empty string identically, as an element without text.
                 wfTypeElem.AppendChild(DorvotroDataXmlNode(doc, "jobtrackingdsn", "null", "true", source_wf_type.m_JobTrackingDSN));
-                wfTypeElem.AppendChild(DorvotroDataXmlNode(doc, "workflowstartnodeid", "null", "true", source_wf_type.m_WorkflowStartNodeID.ToString()));
+                XmlNode startNodeElem = wfTypeElem.AppendChild(DorvotroDataXmlNode(doc, "workflowstartnodeid", "null", "true", source_wf_type.m_WorkflowStartNodeID.ToString()));
                 wfTypeElem.AppendChild(DorvotroDataXmlNode(doc, "delete_success_afterseconds", null, null, source_wf_type.m_Delete_Success_AfterSeconds.ToString()));
                 wfTypeElem.AppendChild(DorvotroDataXmlNode(doc, "delete_error_afterseconds", "null", "true", source_wf_type.m_Delete_Error_AfterSeconds.ToString()));
                 wfTypeElem.AppendChild(DorvotroDataXmlNode(doc, "maxtaskstotalcount", null, null, source_wf_type.m_MaxTasksTotalCount.ToString()));
@@ -185,6 +185,10 @@ namespace Ctw_maintenance
                 // Paths are exported after the nodes because they are keyed by the remapped node
                 // IDs in mapped_node_id.
                 DomAppendWorkflowNodes(wfNodesElem, p_workflow_type_id, source_wf_type.m_WorkflowClass, doc, p_backup_semantics, mapped_node_id, errorMsg);
+                // The start node, too, is written by its remapped ID.
+                int start_node_id;
+                if (source_wf_type.m_WorkflowStartNodeID != null && mapped_node_id.TryGetValue(source_wf_type.m_WorkflowStartNodeID.Value, out start_node_id))
+                    startNodeElem.InnerText = start_node_id.ToString();
                 DomAppendWorkflowPaths(wfTypeElem.AppendChild(DorvotroDataXmlNode(doc, "workflowpaths")), p_workflow_type_id, doc, mapped_node_id, errorMsg);
                 if (p_backup_semantics)
                 {
@@ -196,6 +200,9 @@ namespace Ctw_maintenance
 
         private static void DomAppendWorkflowPaths(XmlNode parentElem, int p_workflow_type_id, XmlDocument doc, Dictionary<int, int> mapped_node_id, StringBuilder errorMsg)
         {
+            // A workflow type without nodes has no paths, and an empty IN list is no valid SQL.
+            if (mapped_node_id.Count == 0)
+                return;
             string node_ids_str = String.Join(",", mapped_node_id.Keys);
             string errors;
             string where_clause = "WHERE WorkflowNodeID IN (" + node_ids_str + ") ORDER BY WorkflowNodeID, PathUsage, NextWorkflowNodeID, LoadWorkflowNodeID, LinkWorkflowNodeID";
