@@ -131,7 +131,7 @@ namespace Ctw_maintenance
                     }
                     else
                     {
-                        attr = JobTicketParameterHelper.ConvertStrToattrTypes(ptype.m_AttributeType.ToString());
+                        attr = JobTicketParameterHelper.ConvertNumToAttrType(ptype.m_AttributeType.ToString());
                     }
 
                     XmlNode node = current_type.AppendChild(DorvotroDataXmlNode(doc, "attr", "type", attr));

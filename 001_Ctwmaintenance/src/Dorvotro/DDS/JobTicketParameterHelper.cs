@@ -23,7 +23,7 @@ namespace Dorvotro.DDS
             return s_scalar_types.GetValueOrDefault(p_num ?? "", "");
         }
 
-        public static string ConvertStrToattrTypes(string p_num)
+        public static string ConvertNumToAttrType(string p_num)
         {
             return s_attr_types.GetValueOrDefault(p_num ?? "", "");
         }
